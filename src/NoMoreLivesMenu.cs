@@ -19,7 +19,7 @@ public class NoMoreLivesMenu : MonoBehaviour {
 		// At zero lives the text counts down, e.g. 90 seconds shows "WAIT - 1:30". Otherwise it
 		// keeps its last value.
 		if(PlayerData.m_nPlayerLives <= 0) {
-			DateTime dt = new System.DateTime(PlayerData.LifeTimeLeft*TimeSpan.TicksPerSecond);
+			DateTime dt = new System.DateTime((long)(PlayerData.LifeTimeLeft*TimeSpan.TicksPerSecond));
 			WaitText.GetComponent<Text>().text = "WAIT - " + dt.ToString("m:ss");
 		}
 	}

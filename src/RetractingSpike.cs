@@ -14,6 +14,7 @@ public class RetractingSpike : MonoBehaviour {
     public float StartOffsetTime;
 	private float timeElapsed;
     private float StartOffsetTimeElapsed;
+    public enum SpikeState {Retracting, DormantRetracted, Lunging, DormantOut};
     private SpikeState currentState;
 	
     private bool soundPlayed;

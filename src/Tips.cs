@@ -11,6 +11,7 @@ public class Tips : MonoBehaviour {
 	private float fadeTime;
 	private float showTime;
 	private float currentTime;
+	public enum TipState {FadingIn, Showing, FadingOut};
 	private TipState currentState;
 	private int currentTip;
 

@@ -16,6 +16,8 @@ public class VanishingPlatform : MonoBehaviour {
 	
 	private GameObject player;
 	
+	public enum PlatformPhase {Solid, FadingDown, Invisible, FadingUp};
+	
 	private PlatformPhase currentPhase;
 
 	// Use this for initialization
