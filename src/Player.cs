@@ -188,7 +188,7 @@ public class Player : MonoBehaviour
 					// is never zero here while input is allowed.
 					moveDir += XAcceleration;
 					
-					if(Input.GetKeyDown(KeyCode.Z) || m_bIsCharging)
+					if(Input.GetKey(KeyCode.Z) || m_bIsCharging)
 					{
 						if(isCharging == false)
 						{
@@ -406,7 +406,7 @@ public class Player : MonoBehaviour
 						}
 					}
 					
-					if(Input.GetKeyDown(KeyCode.Z) || m_bIsCharging)
+					if(Input.GetKey(KeyCode.Z) || m_bIsCharging)
 					{
 						if(isCharging == false)
 						{

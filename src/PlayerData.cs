@@ -45,8 +45,7 @@ public class PlayerData {
 			
 			string lastTime = PlayerPrefs.GetString ("LastTime");
 			float lastTimeLeft = PlayerPrefs.GetFloat("LastTimeLeft");
-			// Any existing save sets this to 1, whatever value was stored.
-			HasShared = 1;
+			HasShared = PlayerPrefs.GetInt("HasShared");
 			
 			// Replays regeneration for the time the app was closed. Example: 100 s left on the
 			// timer and 1300 s away gives -1200, so one life plus 1200/600 = 2 more, and the timer

@@ -25,3 +25,23 @@ public static class Game {
 
 	public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 }
+
+/// <summary>Shortcuts into a started game.</summary>
+public static class Play {
+	/// <summary>Starts the host, unlocks the levels, starts one from the level select and waits out its intro.</summary>
+	public static string Level(int number, int unlocked = 3) {
+		Game.Start();
+		PlayerData.m_nLevelsUnlocked = unlocked;
+		return Game.Do("click Play", "click StartLevel " + number, "wait 2.1");
+	}
+
+	public static Player Player { get { return Game.Get<Player>("Player"); } }
+	public static LevelManager Levels { get { return Game.Get<LevelManager>("LevelManager"); } }
+
+	/// <summary>Puts the player just before the golden spike with some coins, as if it had walked there.</summary>
+	public static string Win(int coins) {
+		Player.m_nCoinsCollected = coins;
+		Player.transform.position = GameObject.Find("GoldenSpike").transform.position + new Vector3(-50, -10, 0);
+		return Game.Do("wait 0.2");
+	}
+}
