@@ -52,6 +52,10 @@ public static class Levels {
 		Player(level, fireball);
 		Make("snow", level).AddComponent<ParticleSystem>();
 		Make("ember", level).AddComponent<ParticleSystem>();
+		GameObject caveWall = Make("CaveWall", level, 1400, 300);
+		caveWall.transform.localScale = new Vector3(4096, 1024, 1);
+		Scene.Textured(caveWall, 512, 512);
+		caveWall.AddComponent<CaveWall>();
 		return level;
 	}
 
@@ -170,10 +174,6 @@ public static class Levels {
 		platform.AddComponent<Platform>();
 		Scene.Box(platform, 100, 20, false, "Block");
 
-		GameObject caveWall = Make("CaveWall", level, 1400, 300);
-		caveWall.transform.localScale = new Vector3(4096, 1024, 1);
-		Scene.Textured(caveWall, 512, 512);
-		caveWall.AddComponent<CaveWall>();
 		GameObject backgroundBlock = Make("BackgroundBlock", level, 1000, 400);
 		backgroundBlock.AddComponent<RectTransform>().sizeDelta = new Vector2(512, 256);
 		backgroundBlock.AddComponent<Image>();
