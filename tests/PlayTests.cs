@@ -74,9 +74,12 @@ public class PlayTests {
 		Assert.Contains("sound: jump", Game.Do("press Space", "wait 0.1", "release Space"));
 		Assert.True(Play.Player.transform.position.y > y + 50);
 		Game.Do("wait 1");
-		Assert.Contains("sound: charge up", Game.Do("press Z", "wait 0.1"));
-		Assert.Contains("sound: shoot", Game.Do("release Z", "wait 0.05"));
-		Assert.Contains("Fireball(Clone)", Game.Screen());
+		for(int phase = 0; phase < 6; ++phase) {
+			Assert.Contains("sound: charge up", Game.Do("wait 0.0167", "press Z", "wait 0.1"));
+			Assert.Contains("sound: shoot", Game.Do("release Z", "wait 0.05"));
+			Assert.Contains("Fireball(Clone)", Game.Screen());
+			Game.Do("wait 0.25");
+		}
 		Assert.Contains("sound: charge up", Game.Do("press Fire", "wait 0.1"));
 		Assert.Contains("sound: shoot", Game.Do("release Fire", "wait 0.05"));
 	}
