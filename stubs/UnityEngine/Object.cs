@@ -52,7 +52,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy {
 			get {
@@ -116,7 +115,6 @@ namespace UnityEngine {
 		internal GameObject gameObjectField;
 		public GameObject gameObject { get { return gameObjectField; } internal set { gameObjectField = value; } }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public Renderer renderer { get { return gameObject.renderer; } }
@@ -151,7 +149,7 @@ namespace UnityEngine {
 			if(parentField != null) parentField.children[parentField.children.IndexOf(old)] = this;
 		}
 
-		public Transform parent { get { return parentField; } set { SetParent(value); } }
+		public Transform parent { get { return parentField; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 

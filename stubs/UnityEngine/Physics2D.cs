@@ -58,9 +58,8 @@ namespace UnityEngine {
 		static HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) {
-			(int, int) key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-			if(ignore) ignored.Add(key); else ignored.Remove(key);
+		public static void IgnoreLayerCollision(int layer1, int layer2) {
+			ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 		}
 
 		internal static void Clear() { ignored.Clear(); touching.Clear(); }
