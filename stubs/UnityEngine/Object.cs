@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine's object model: objects, game objects, components and transforms.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
@@ -112,8 +110,7 @@ namespace UnityEngine {
 	}
 
 	public class Component : Object {
-		internal GameObject gameObjectField;
-		public GameObject gameObject { get { return gameObjectField; } internal set { gameObjectField = value; } }
+		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
@@ -168,8 +165,7 @@ namespace UnityEngine {
 			get { return parentField == null ? localPosition : parentField.position + Vector3.Scale(parentField.lossyScale, localPosition); }
 			set {
 				if(parentField == null) { localPosition = value; return; }
-				Vector3 s = parentField.lossyScale, d = value - parentField.position;
-				localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
+				localPosition = Divide(value - parentField.position, parentField.lossyScale);
 			}
 		}
 
@@ -180,10 +176,14 @@ namespace UnityEngine {
 			if(newParent != null) newParent.children.Add(this);
 			if(worldPositionStays) {
 				position = world;
-				Vector3 p = newParent == null ? Vector3.one : newParent.lossyScale;
-				localScale = new Vector3(p.x == 0 ? 0 : scale.x / p.x, p.y == 0 ? 0 : scale.y / p.y, p.z == 0 ? 0 : scale.z / p.z);
+				localScale = Divide(scale, newParent == null ? Vector3.one : newParent.lossyScale);
 			}
 			Engine.Refresh(gameObject);
+		}
+
+		/// <summary>Component-wise a / b, 0 where b is 0.</summary>
+		static Vector3 Divide(Vector3 a, Vector3 b) {
+			return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 		}
 	}
 

@@ -74,6 +74,7 @@ namespace UnityEngine {
 
 		internal static void Step() {
 			List<Collider2D> colliders = new List<Collider2D>();
+			List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 			foreach(GameObject go in Engine.all.ToArray()) {
 				if(!go.activeInHierarchy) continue;
 				Rigidbody2D body = go.rigidbody2D;
@@ -82,7 +83,10 @@ namespace UnityEngine {
 					body.position = body.position + body.velocity * 0.02f;
 				}
 				foreach(Component c in go.components) {
-					if(c is Collider2D col && col.enabled) colliders.Add(col);
+					if(c is Collider2D col && col.enabled) {
+						colliders.Add(col);
+						bodies.Add(Body(col));
+					}
 				}
 			}
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
@@ -94,7 +98,7 @@ namespace UnityEngine {
 						bool solid = !a.isTrigger && !b.isTrigger;
 						if(solid != (pass == 0)) continue;
 						if(ignored.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)))) continue;
-						Rigidbody2D ba = Body(a), bb = Body(b);
+						Rigidbody2D ba = bodies[i], bb = bodies[j];
 						if((ba == null && bb == null) || ba == bb) continue;
 						Bounds x = a.bounds, y = b.bounds;
 						float ox = Math.Min(x.max.x, y.max.x) - Math.Max(x.min.x, y.min.x);
