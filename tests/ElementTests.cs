@@ -61,10 +61,9 @@ public class ElementTests {
 	public void RetractingSpikeRetractsRestsLungesAndRestsWithOneSoundPerLunge() {
 		Play.Level(1);
 		Transform spike = Find("RetractingSpike");
-		System.IO.StringWriter output = new System.IO.StringWriter();
-		System.Console.SetOut(output);
-		List<float> y = Watch(5.5f, () => spike.position.y);
-		Assert.Equal(2, output.ToString().Split("sound: spike lunge").Length - 1);
+		List<float> y = null;
+		string output = Game.Capture(() => y = Watch(5.5f, () => spike.position.y));
+		Assert.Equal(2, output.Split("sound: spike lunge").Length - 1);
 		int retracted = y.FindAll(v => v == -20).Count, extended = y.FindAll(v => v == 20).Count;
 		Assert.InRange(retracted, 2 * (60 + 1), 2 * (60 + 3));
 		Assert.InRange(extended, 2 * (60 + 1) - 2, 2 * (60 + 3));

@@ -15,7 +15,7 @@ public static class Game {
 
 	public static string Screen() { return Host.Screen(); }
 
-	static string Capture(Action action) {
+	public static string Capture(Action action) {
 		StringWriter output = new StringWriter();
 		TextWriter old = Console.Out;
 		Console.SetOut(output);

@@ -118,10 +118,7 @@ public class MenuTests {
 		Assert.Equal(600, PlayerData.m_nTotalPlayerCoins);
 		Assert.Equal(10, PlayerData.m_nPlayerLives);
 		Market.PayForTest(true);
-		System.IO.StringWriter output = new System.IO.StringWriter();
-		System.Console.SetOut(output);
-		store.BuyCoins(2000);
-		Assert.Equal("", output.ToString());
+		Assert.Equal("", Game.Capture(() => store.BuyCoins(2000)));
 		Assert.Equal(600, PlayerData.m_nTotalPlayerCoins);
 	}
 

@@ -228,11 +228,7 @@ public class LevelLoadingTests {
 		GameObject duplicate = new GameObject("Duplicate");
 		duplicate.AddComponent<Level>().m_nLevelNumber = 1;
 		Resources.Register("Levels/Duplicate", duplicate);
-		System.IO.StringWriter output = new System.IO.StringWriter();
-		System.Console.SetOut(output);
-		Engine.LoadScene();
-		Engine.Frame();
-		Assert.Contains("error: Duplicate level number found: 1", output.ToString());
+		Assert.Contains("error: Duplicate level number found: 1", Game.Capture(() => { Engine.LoadScene(); Engine.Frame(); }));
 		Assert.Equal(3, Play.Levels.GetNumLevels());
 		Assert.Equal(4, Play.Levels.GetLevelData(1).CoinsInLevel);
 	}
