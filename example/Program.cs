@@ -75,7 +75,7 @@ public static class Host {
 		if(ui == null) return null;
 		foreach(Transform t in Walk(ui.transform)) {
 			T c = t.gameObject.GetComponent<T>();
-			if(t.gameObject.name.Replace("(Clone)", "") != name || c == null || (c is Button b && !b.interactable)) continue;
+			if(t.gameObject.name.Replace("(Clone)", "") != name.Replace("(Clone)", "") || c == null || (c is Button b && !b.interactable)) continue;
 			if(--n == 0) return c;
 		}
 		return null;
