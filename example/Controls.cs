@@ -25,6 +25,6 @@ public class HoldControl : MonoBehaviour {
 	public string up;
 
 	public void Hold(bool pressed) {
-		Engine.Invoke(target, typeof(GameHUD).GetMethod(pressed ? down : up), null);
+		Engine.Invoke(target, typeof(GameHUD).GetMethod(pressed ? down : up));
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's UI module: text, images and buttons with the click wiring a scene holds.
-using System.Reflection;
-
 namespace UnityEngine.UI {
 	public class Graphic : Behaviour {
 		public Color color = Color.white;
@@ -37,8 +35,7 @@ namespace UnityEngine.UI {
 
 		/// <summary>For the host: a click.</summary>
 		public void Click() {
-			MethodInfo m = target.GetType().GetMethod(method);
-			Engine.Invoke(target, m, m.GetParameters().Length == 0 ? null : new object[] { argument });
+			Engine.Invoke(target, target.GetType().GetMethod(method), argument);
 		}
 	}
 }
