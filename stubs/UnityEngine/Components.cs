@@ -97,7 +97,7 @@ namespace UnityEngine {
 		public void Play() {
 			playing = true;
 			time = 0;
-			Console.WriteLine("sound: " + (clip == null ? "" : clip.name));
+			PlayClipAtPoint(clip, transform.position);
 		}
 		public void Stop() { playing = false; }
 
