@@ -68,7 +68,6 @@ public static class Levels {
 
 	static void Player(GameObject level, GameObject fireball) {
 		GameObject go = Make("Player", level, 0, 50);
-		go.tag = "Player";
 		go.layer = LayerMask.NameToLayer("Player");
 		go.transform.localScale = new Vector3(100, 100, 1);
 		Player p = go.AddComponent<Player>();
@@ -85,7 +84,7 @@ public static class Levels {
 		p.shoot = new AudioClip("shoot", 0.5f);
 		p.fireball = fireball;
 		go.AddComponent<Rigidbody2D>().gravityScale = 400;
-		Scene.Box(go, 0.8f, 1, false).sharedMaterial = new PhysicsMaterial2D();
+		Scene.Box(go, 0.8f, 1, false, "Player").sharedMaterial = new PhysicsMaterial2D();
 		go.AddComponent<Animator>();
 		go.AddComponent<AudioSource>();
 		Make("Particle System", go).AddComponent<ParticleSystem>();
@@ -188,16 +187,14 @@ public static class Levels {
 		}
 	}
 
-	static MovingBlock Moving(GameObject level, string name, bool loop, params Vector2[] points) {
+	static void Moving(GameObject level, string name, bool loop, params Vector2[] points) {
 		GameObject block = Make(name, level, points[0].x, points[0].y);
-		block.tag = "Block";
 		MovingBlock moving = block.AddComponent<MovingBlock>();
 		moving.loop = loop;
 		moving.speed = 100;
 		moving.waypoints = new GameObject[points.Length];
 		for(int i = 0; i < points.Length; ++i) moving.waypoints[i] = Make(name + "Waypoint", level, points[i].x, points[i].y);
 		block.AddComponent<Rigidbody2D>().isKinematic = true;
-		Scene.Box(block, 100, 20, false);
-		return moving;
+		Scene.Box(block, 100, 20, false, "Block");
 	}
 }

@@ -264,8 +264,9 @@ public static class Scene {
 		complete.shopButton = Nav(winScreen, "Shop", play, new[] { storeMenu }, true);
 		complete.backButton = Nav(winScreen, "Back", play, new[] { levelsMenu, soundToggle }, true);
 
-		noMoreLives.AddComponent<NoMoreLivesMenu>().WaitText = Label(noMoreLives, "WaitText", "").gameObject;
-		Press(noMoreLives, "WatchAd", noMoreLives.GetComponent<NoMoreLivesMenu>(), "WatchAd");
+		NoMoreLivesMenu outOfLives = noMoreLives.AddComponent<NoMoreLivesMenu>();
+		outOfLives.WaitText = Label(noMoreLives, "WaitText", "").gameObject;
+		Press(noMoreLives, "WatchAd", outOfLives, "WatchAd");
 		Nav(noMoreLives, "MainMenu", play, menu, true);
 
 		loadingScreen.AddComponent<Image>().color = Color.black;
