@@ -59,8 +59,10 @@ namespace UnityEngine {
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
 		public static void IgnoreLayerCollision(int layer1, int layer2) {
-			ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+			ignored.Add(Layers(layer1, layer2));
 		}
+
+		static (int, int) Layers(int a, int b) { return (Math.Min(a, b), Math.Max(a, b)); }
 
 		internal static void Clear() { ignored.Clear(); touching.Clear(); }
 
@@ -97,7 +99,7 @@ namespace UnityEngine {
 						Collider2D a = colliders[i], b = colliders[j];
 						bool solid = !a.isTrigger && !b.isTrigger;
 						if(solid != (pass == 0)) continue;
-						if(ignored.Contains((Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer)))) continue;
+						if(ignored.Contains(Layers(a.gameObject.layer, b.gameObject.layer))) continue;
 						Rigidbody2D ba = bodies[i], bb = bodies[j];
 						if((ba == null && bb == null) || ba == bb) continue;
 						Bounds x = a.bounds, y = b.bounds;
