@@ -40,12 +40,11 @@ public static class Scene {
 	}
 
 	static GameObject Nav(GameObject parent, string name, GameObject[] off, GameObject[] on, bool stopLevel = false) {
-		GameObject go = Make(name, parent);
+		GameObject go = Picture(parent, name, "button").gameObject;
 		Navigate nav = go.AddComponent<Navigate>();
 		nav.off = off;
 		nav.on = on;
 		nav.stopLevel = stopLevel;
-		go.AddComponent<Image>().sprite = new Sprite("button");
 		go.AddComponent<Button>().Wire(nav, "Go");
 		return go;
 	}
