@@ -59,11 +59,10 @@ public static class Levels {
 		return level;
 	}
 
-	static GameObject Block(GameObject level, string name, float x, float y, float w, float h) {
+	static void Block(GameObject level, string name, float x, float y, float w, float h) {
 		GameObject block = Make(name, level, x, y);
 		block.AddComponent<RectTransform>().sizeDelta = new Vector2(w, h);
 		Scene.Box(block, 1, 1, false, "Block");
-		return block;
 	}
 
 	static void Player(GameObject level, GameObject fireball) {
