@@ -99,8 +99,7 @@ public static class Scene {
 
 		GameObject ui = Panel("UI", null);
 		GameObject mainMenu = Panel("MainMenu", ui);
-		GameObject soundToggle = Make("SoundToggle", ui);
-		soundToggle.SetActive(false);
+		GameObject soundToggle = Panel("SoundToggle", ui);
 		GameObject levelsMenu = Panel("Levels", ui);
 		GameObject storeMenu = Panel("StoreMenu", ui);
 		GameObject goodies = Panel("Goodies", ui);
