@@ -73,9 +73,10 @@ public static class Host {
 	static T Find<T>(string name, int n) where T : Component {
 		GameObject ui = GameObject.Find("UI");
 		if(ui == null) return null;
+		name = name.Replace("(Clone)", "");
 		foreach(Transform t in Walk(ui.transform)) {
 			T c = t.gameObject.GetComponent<T>();
-			if(t.gameObject.name.Replace("(Clone)", "") != name.Replace("(Clone)", "") || c == null || (c is Button b && !b.interactable)) continue;
+			if(t.gameObject.name.Replace("(Clone)", "") != name || c == null || (c is Button b && !b.interactable)) continue;
 			if(--n == 0) return c;
 		}
 		return null;
