@@ -90,6 +90,9 @@ public class PlayTests {
 		Game.Do("wait 1");
 		Assert.True(Play.Player.transform.position.x > 300);
 		Assert.Null(GameObject.Find("LeftRight"));
+		for(int phase = 0; phase < 6; ++phase) {
+			Assert.Contains("sound: shoot", Game.Do("wait 0.0167", "press Z", "wait 0.1", "release Z", "wait 0.05"));
+		}
 	}
 
 	[Fact]
