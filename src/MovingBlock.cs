@@ -66,8 +66,12 @@ public class MovingBlock : MonoBehaviour {
 			} else {
 				movementTarget = Vector2.Lerp (previousWaypoint, nextWaypoint, currentTime / length);
 			}
-			// In loop mode the player is not carried along.
+			Vector2 diff = movementTarget - gameObject.rigidbody2D.position;
 			gameObject.rigidbody2D.position = movementTarget;
+			if (playerTouching)
+			{
+				player.rigidbody2D.position += diff;
+			}
 				} else {//case when going back and forth
 						float length = (nextWaypoint - previousWaypoint).magnitude;
 						

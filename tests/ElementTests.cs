@@ -88,6 +88,9 @@ public class ElementTests {
 		Game.Do("wait 1");
 		Assert.Equal(block.position.x, Play.Player.transform.position.x, 0);
 		Assert.Equal(block.position.y + 60, Play.Player.transform.position.y, 0);
+		Play.Player.transform.position = looping.position + new Vector3(0, 60, 0);
+		Game.Do("wait 1");
+		Assert.Equal(looping.position.x, Play.Player.transform.position.x, 0);
 	}
 
 	[Fact]
