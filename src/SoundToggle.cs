@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 public class SoundToggle : MonoBehaviour {
 
-	[HideInInspector]
 	public Sprite SoundOn;
 	public Sprite SoundOff;
 	public GameObject SoundManager;
