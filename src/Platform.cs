@@ -18,6 +18,10 @@ public class Platform : MonoBehaviour {
 			// Searched again each frame in case the trigger appears after Start.
 			player = GameObject.Find ("PlayerPlatformTrigger");
 		}
+		if (player == null)
+		{
+			return;
+		}
 
 		// Comparing against the bottom edge lets the player jump up through the platform and land
 		// on top.

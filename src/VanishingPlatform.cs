@@ -89,6 +89,9 @@ public class VanishingPlatform : MonoBehaviour {
 		if(player == null){
 			player = GameObject.Find("PlayerPlatformTrigger");
 		}
+		if(player == null){
+			return;
+		}
 		//Prevent Player from standing on the rock when its invisible
 		if(player.transform.position.y > gameObject.transform.position.y - collider2D.bounds.extents.y &&
 			currentPhase != PlatformPhase.Invisible) {
