@@ -8,24 +8,24 @@ public class Door : MonoBehaviour {
 	public GameObject MatchingKey;
 	bool isOpen;
 	bool isDone;
-	float OpenSpeed;
-	GameObject particleSystem;
+	float OpenTimeLeft;
+	GameObject doorSystem;
 
 	// Use this for initialization
 	void Start () {
 		// Used as a countdown in seconds before the opened door is deactivated.
-		OpenSpeed = 2;
+		OpenTimeLeft = 2;
 		isOpen = false;
 		isDone = false;
-		particleSystem = this.gameObject.transform.FindChild("DoorSystem").gameObject;
+		doorSystem = this.gameObject.transform.FindChild("DoorSystem").gameObject;
 	}
 	
 	void FixedUpdate () {
 		if (!isDone && isOpen) {
 						// Counts down from 2, so the door disappears about two seconds after
 						// opening.
-						OpenSpeed -= Time.deltaTime;
-						if (OpenSpeed <= 0 ) {
+						OpenTimeLeft -= Time.deltaTime;
+						if (OpenTimeLeft <= 0 ) {
 							isDone = true;
 							audio.Stop();
 							this.gameObject.SetActive(false);
@@ -43,7 +43,7 @@ public class Door : MonoBehaviour {
 			{
 				if (key == MatchingKey) {
 					// Lets the particle effect finish instead of repeating forever.
-					particleSystem.particleSystem.loop = false;
+					doorSystem.particleSystem.loop = false;
 					isOpen = true;
 					audio.Play();
 				}
