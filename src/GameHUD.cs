@@ -94,7 +94,7 @@ public class GameHUD : MonoBehaviour {
 	{
 		// With the jet pack equipped a jump works in the air and also starts flying; otherwise it
 		// needs at least one ground contact.
-		if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)")
+		if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)")
 		{
 			player.m_bIsFlying = true;
 			player.m_bIsJumping = true;
@@ -110,7 +110,7 @@ public class GameHUD : MonoBehaviour {
 	/// </summary>
 	public void StopJetpack()
 	{
-		if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)")
+		if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)")
 		{
 			player.m_bIsFlying = false;
 		}

@@ -93,26 +93,26 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public void ApplyHatEffects()
 	{
-		if(PlayerData.m_nHatEquipped != string.Empty)
+		if(PlayerData.m_szHatEquipped != string.Empty)
 		{
-			CurrentHat = HatManager.GetInstantiatedHat(PlayerData.m_nHatEquipped);
+			CurrentHat = HatManager.GetInstantiatedHat(PlayerData.m_szHatEquipped);
 			CurrentHat.transform.SetParent(gameObject.transform.FindChild("HatMountpoint"), false);
 		}
 		
 		//Specific overrides for hats
-		if(PlayerData.m_nHatEquipped != "Santa Hat")
+		if(PlayerData.m_szHatEquipped != "Santa Hat")
 		{
 			GameObject.Find("snow").SetActive(false);
 		}
 
-        if (PlayerData.m_nHatEquipped == "Space Helmet (Low Gravity)")
+        if (PlayerData.m_szHatEquipped == "Space Helmet (Low Gravity)")
         {
             // The low gravity helmet overrides the body's gravity scale with this fixed value.
             rigidbody2D.gravityScale = 250;
         }
 
         //Specific overrides for hats
-        if (PlayerData.m_nHatEquipped != "Tiki Hat")
+        if (PlayerData.m_szHatEquipped != "Tiki Hat")
         {
             GameObject.Find("ember").SetActive(false);
             
@@ -310,7 +310,7 @@ public class Player : MonoBehaviour
 			}
 	
 			//Condition to check whether or not the player should be flying
-			if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)" && !m_bIsDead && m_bIsFlying)
+			if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)" && !m_bIsDead && m_bIsFlying)
 			{
 				// Emission being off marks the first step of flying, so old particles are cleared
 				// only when the jet starts.
@@ -336,7 +336,7 @@ public class Player : MonoBehaviour
 					rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 1300);
 				}
 			}
-			else if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)" && !m_bIsDead && !m_bIsFlying)
+			else if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)" && !m_bIsDead && !m_bIsFlying)
 			{
 				CurrentHat.transform.FindChild("JetStream").particleSystem.enableEmission = false;
 				
@@ -351,7 +351,7 @@ public class Player : MonoBehaviour
 			{
 				// When a jet pack is worn, CurrentHat is dereferenced here, so ApplyHatEffects
 				// must have run before this point.
-				if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)")
+				if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)")
 				{
 					CurrentHat.transform.FindChild("JetStream").particleSystem.enableEmission = false;
 					
@@ -521,7 +521,7 @@ public class Player : MonoBehaviour
 				}
 		
 				//Condition to check whether or not the player should be flying
-				if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)" && !m_bIsDead && m_bIsFlying)
+				if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)" && !m_bIsDead && m_bIsFlying)
 				{
 					if(!CurrentHat.transform.FindChild("JetStream").particleSystem.enableEmission)
 					{
@@ -543,7 +543,7 @@ public class Player : MonoBehaviour
 						rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 1300);
 					}
 				}
-				else if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)" && !m_bIsDead && !m_bIsFlying)
+				else if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)" && !m_bIsDead && !m_bIsFlying)
 				{
 					CurrentHat.transform.FindChild("JetStream").particleSystem.enableEmission = false;
 					
@@ -556,11 +556,11 @@ public class Player : MonoBehaviour
 				//Handle a player dying
 				if(m_bIsDead)
 				{
-					if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)")
+					if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)")
 					{
 						CurrentHat.audio.Stop();
 					}
-					if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)")
+					if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)")
 					{
 						CurrentHat.transform.FindChild("JetStream").particleSystem.enableEmission = false;
 					}
@@ -592,7 +592,7 @@ public class Player : MonoBehaviour
 		}
 		
 		//Condition to check whether or not the player should be flying
-		if(!m_bIsDead && !blockInput && PlayerData.m_nHatEquipped == "Jet Pack (Flying)" && Input.GetKey(KeyCode.Space))
+		if(!m_bIsDead && !blockInput && PlayerData.m_szHatEquipped == "Jet Pack (Flying)" && Input.GetKey(KeyCode.Space))
 		{
 			m_bIsFlying = true;
 			
@@ -604,7 +604,7 @@ public class Player : MonoBehaviour
 		else if(Input.GetKeyUp(KeyCode.Space))
 		{
 			m_bIsFlying = false;
-			if(PlayerData.m_nHatEquipped == "Jet Pack (Flying)")
+			if(PlayerData.m_szHatEquipped == "Jet Pack (Flying)")
 			{
 				CurrentHat.audio.Stop();
 			}

@@ -14,7 +14,7 @@ public class PlayerData {
 	public static int m_nTotalPlayerCoins;
 	public static Dictionary<string, int> m_GoodiesUnlocked;
 	public static Dictionary<string, bool> m_HatsUnlocked;
-	public static string m_nHatEquipped;
+	public static string m_szHatEquipped;
 	public static int HasShared;
 	
 	private static float TimePerLife;
@@ -33,7 +33,7 @@ public class PlayerData {
 			m_nPlayerLives = 10;
 			m_nLevelsUnlocked = 1;
 			m_nTotalPlayerCoins = 0;
-			m_nHatEquipped = string.Empty;
+			m_szHatEquipped = string.Empty;
 			HasShared = 0;
 		} else {
 			
@@ -41,7 +41,7 @@ public class PlayerData {
 			m_nLevelsUnlocked = PlayerPrefs.GetInt("LevelsUnlocked");
 			m_nTotalPlayerCoins = PlayerPrefs.GetInt("TotalPlayerCoins");
 			
-			m_nHatEquipped = PlayerPrefs.GetString("HatEquipped");
+			m_szHatEquipped = PlayerPrefs.GetString("HatEquipped");
 			
 			string lastTime = PlayerPrefs.GetString ("LastTime");
 			float lastTimeLeft = PlayerPrefs.GetFloat("LastTimeLeft");
@@ -135,7 +135,7 @@ public class PlayerData {
 		PlayerPrefs.SetString("LastTime", DateTime.Now.Ticks.ToString ());
 		PlayerPrefs.SetFloat("LastTimeLeft", LifeTimeLeft);
 		
-		PlayerPrefs.SetString("HatEquipped", m_nHatEquipped);
+		PlayerPrefs.SetString("HatEquipped", m_szHatEquipped);
 		
 		PlayerPrefs.SetInt("HasShared", HasShared);
 		

@@ -59,7 +59,7 @@ public class StoreMenu : MonoBehaviour {
 			//check if hat is already unlocked before setting Buy/Equip buttons
 			if(PlayerData.m_HatsUnlocked.ContainsKey(hat.GetComponent<Hat>().Name) && PlayerData.m_HatsUnlocked[hat.GetComponent<Hat>().Name]) {
 				//check if the player has this hat equipped - if they do, show the UNEQUIP button, instead of the EQUIP button
-				if(PlayerData.m_nHatEquipped == hat.GetComponent<Hat>().Name) {
+				if(PlayerData.m_szHatEquipped == hat.GetComponent<Hat>().Name) {
 					hatRow.transform.FindChild("BuyButton").gameObject.SetActive(false);
 					hatRow.transform.FindChild("EquipButton").gameObject.SetActive(true);
 					hatRow.transform.FindChild("EquipButton").gameObject.transform.FindChild("Text").GetComponent<Text>().text = "UNEQUIP";
@@ -92,7 +92,7 @@ public class StoreMenu : MonoBehaviour {
 	}
 	
 	public void EquipHat(GameObject hat) {
-		PlayerData.m_nHatEquipped = hat.GetComponent<Hat>().Name;
+		PlayerData.m_szHatEquipped = hat.GetComponent<Hat>().Name;
 		PlayerData.Save();
 		PlayerPrefs.Save();
 
@@ -104,7 +104,7 @@ public class StoreMenu : MonoBehaviour {
 	}
 	
 	public void UnequipHat(GameObject hat) {
-		PlayerData.m_nHatEquipped = string.Empty;
+		PlayerData.m_szHatEquipped = string.Empty;
 		PlayerData.Save();
 		PlayerPrefs.Save();
 	}

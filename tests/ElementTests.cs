@@ -179,7 +179,7 @@ public class ElementTests {
 		Assert.InRange(scale.Max(), 1.05f, 1.052f);
 		Assert.InRange(scale.Min(), 0.948f, 0.95f);
 
-		PlayerData.m_nHatEquipped = "Jet Pack (Flying)";
+		PlayerData.m_szHatEquipped = "Jet Pack (Flying)";
 		PlayerData.m_nLevelsUnlocked = 1;
 		Game.Do("click Play", "click StartLevel 1", "wait 0.1");
 		Transform stream = Find("JetStream");

@@ -77,10 +77,10 @@ public class MenuTests {
 		Assert.Equal(1500, PlayerData.m_nTotalPlayerCoins);
 		Assert.True(PlayerData.m_HatsUnlocked["Tiki Hat"]);
 		Game.Do("click EquipButton");
-		Assert.Equal("Tiki Hat", PlayerData.m_nHatEquipped);
+		Assert.Equal("Tiki Hat", PlayerData.m_szHatEquipped);
 		Assert.Contains("EquipButton/Text \"UNEQUIP\"", Game.Screen());
 		Game.Do("click EquipButton");
-		Assert.Equal("", PlayerData.m_nHatEquipped);
+		Assert.Equal("", PlayerData.m_szHatEquipped);
 		Assert.Contains("EquipButton/Text \"EQUIP\"", Game.Screen());
 	}
 
@@ -103,7 +103,7 @@ public class MenuTests {
 		Game.Start();
 		PlayerData.m_nTotalPlayerCoins = 1500;
 		Game.Do("click Store", "click ShowHats", "click BuyButton 1", "click BuyButton 1", "click EquipButton 1", "click EquipButton 2");
-		Assert.Equal("Tiki Hat", PlayerData.m_nHatEquipped);
+		Assert.Equal("Tiki Hat", PlayerData.m_szHatEquipped);
 		string screen = Game.Screen();
 		Assert.Contains("EquipButton/Text \"EQUIP\"", screen);
 		Assert.True(screen.IndexOf("\"EQUIP\"") < screen.IndexOf("\"UNEQUIP\""), screen);

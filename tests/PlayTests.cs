@@ -206,7 +206,7 @@ public class PlayTests {
 	public void EquippedHatIsWornWithItsEffects() {
 		foreach(string hat in new[] { "Santa Hat", "Tiki Hat", "Space Helmet (Low Gravity)", "Jet Pack (Flying)" }) {
 			Game.Start();
-			PlayerData.m_nHatEquipped = hat;
+			PlayerData.m_szHatEquipped = hat;
 			Game.Do("click Play", "click StartLevel 1", "wait 2.1");
 			Assert.Equal(hat + "(Clone)", Play.Player.transform.FindChild("HatMountpoint").GetChild(0).name);
 			Assert.Equal(hat == "Santa Hat", GameObject.Find("snow") != null);

@@ -13,7 +13,7 @@ public class SaveTests {
 		Assert.Equal(10, PlayerData.m_nPlayerLives);
 		Assert.Equal(104, PlayerData.m_nTotalPlayerCoins);
 		Assert.Equal(2, PlayerData.m_nLevelsUnlocked);
-		Assert.Equal("Santa Hat", PlayerData.m_nHatEquipped);
+		Assert.Equal("Santa Hat", PlayerData.m_szHatEquipped);
 		Assert.True(PlayerData.m_HatsUnlocked["Santa Hat"]);
 		Assert.Equal(1, PlayerData.m_GoodiesUnlocked["Golden Coconut"]);
 		Game.Do("click Play");
