@@ -59,17 +59,14 @@ public class PlayerData {
 				if(LifeTimeLeft < 0) {
 					m_nPlayerLives++;
 					LifeTimeLeft = Mathf.Abs (LifeTimeLeft);
-					// This uses a fixed 600 rather than TimePerLife, so the two must change
-					// together.
-					int lifes = (int)LifeTimeLeft / 600;
+					int lifes = (int)LifeTimeLeft / (int)TimePerLife;
 					m_nPlayerLives += lifes;
 					
 					if(m_nPlayerLives >= 5) {
 						m_nPlayerLives = 5;
 						LifeTimeLeft = 0;
 					} else {
-						int temp = 600 - (int)LifeTimeLeft % 600;
-						LifeTimeLeft = temp;
+						LifeTimeLeft = TimePerLife - (int)LifeTimeLeft % (int)TimePerLife;
 					}
 				}
 			}			
@@ -91,7 +88,7 @@ public class PlayerData {
 		
 		foreach(GameObject hat in HatManager.m_HatTemplates) {
 			if(PlayerPrefs.HasKey(hat.GetComponent<Hat>().Name)) {
-				m_HatsUnlocked.Add(hat.GetComponent<Hat>().Name, (PlayerPrefs.GetInt(hat.GetComponent<Hat>().Name) == 1)?true:false);
+				m_HatsUnlocked.Add(hat.GetComponent<Hat>().Name, PlayerPrefs.GetInt(hat.GetComponent<Hat>().Name) == 1);
 			} else {
 				m_HatsUnlocked.Add(hat.GetComponent<Hat>().Name, false);
 			}
