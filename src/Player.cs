@@ -117,12 +117,12 @@ public class Player : MonoBehaviour
             GameObject.Find("ember").SetActive(false);
             
             
-            Color color2 = new Color(0.74609375f, 0.74609375f, 0.74609375f);
+            Color caveColor = new Color(0.74609375f, 0.74609375f, 0.74609375f);
 
             if (GameObject.Find("CaveWall") != null)
             {
-                var temple1 = GameObject.Find("CaveWall");
-                temple1.renderer.material.color = color2;
+                var caveWall = GameObject.Find("CaveWall");
+                caveWall.renderer.material.color = caveColor;
             }
 
             Camera.main.transform.FindChild("Quad").gameObject.renderer.material.color = Color.white;
@@ -130,16 +130,16 @@ public class Player : MonoBehaviour
         }
         else
         {
-            Color color2 = new Color(0.453125f, 0.12890625f, 0.12890625f);
+            Color caveColor = new Color(0.453125f, 0.12890625f, 0.12890625f);
             
 
             if (GameObject.Find("CaveWall") != null)
             {
-                var temple1 = GameObject.Find("CaveWall");
-                temple1.renderer.material.color = color2;
+                var caveWall = GameObject.Find("CaveWall");
+                caveWall.renderer.material.color = caveColor;
             }
 
-            Camera.main.transform.FindChild("Quad").gameObject.renderer.material.color = color2;
+            Camera.main.transform.FindChild("Quad").gameObject.renderer.material.color = caveColor;
         }
 	}
 	
@@ -211,8 +211,7 @@ public class Player : MonoBehaviour
 						// fireball appears 100 units in front of whichever way the player faces.
 						fireballInstance.transform.position = transform.position + new Vector3(transform.localScale.x, 0, 0);
 						fireballInstance.transform.localScale = transform.localScale;
-						Fireball fireBallInstance = fireballInstance.GetComponent<Fireball>();
-						fireBallInstance.direction = new Vector3(transform.localScale.x, 0, 0);
+						fireballInstance.GetComponent<Fireball>().direction = new Vector3(transform.localScale.x, 0, 0);
 						
 						audio.Stop();
 						if(soundManager.SoundEnabled == true)
@@ -424,8 +423,7 @@ public class Player : MonoBehaviour
 						GameObject fireballInstance = (GameObject)Object.Instantiate(fireball);
 						fireballInstance.transform.position = transform.position + new Vector3(transform.localScale.x, 0, 0);
 						fireballInstance.transform.localScale = transform.localScale;
-						Fireball fireBallInstance = fireballInstance.GetComponent<Fireball>();
-						fireBallInstance.direction = new Vector3(transform.localScale.x, 0, 0);
+						fireballInstance.GetComponent<Fireball>().direction = new Vector3(transform.localScale.x, 0, 0);
 						
 						audio.Stop();
 						if(soundManager.SoundEnabled == true)
