@@ -49,11 +49,11 @@ public class VanishingPlatform : MonoBehaviour {
 				
 			case PlatformPhase.FadingDown :
 				
-				Color c = Color.white;
+				Color fadeDownColor = Color.white;
 				// The alpha ramp is linear over fadeTime; a fadeTime of zero divides by zero and
 				// ends the fade in one frame.
-				c.a = Mathf.Lerp(1, 0, currentTime/fadeTime);
-				gameObject.renderer.material.color = c;
+				fadeDownColor.a = Mathf.Lerp(1, 0, currentTime/fadeTime);
+				gameObject.renderer.material.color = fadeDownColor;
 				if(currentTime >= fadeTime) {
 					collider2D.enabled = false;
 					currentPhase = PlatformPhase.Invisible;
@@ -73,9 +73,9 @@ public class VanishingPlatform : MonoBehaviour {
 				
 			case PlatformPhase.FadingUp :
 				
-				Color a = Color.white;
-				a.a = Mathf.Lerp(0, 1, currentTime/fadeTime);
-				gameObject.renderer.material.color = a;
+				Color fadeUpColor = Color.white;
+				fadeUpColor.a = Mathf.Lerp(0, 1, currentTime/fadeTime);
+				gameObject.renderer.material.color = fadeUpColor;
 				if(currentTime >= fadeTime) {
 					currentPhase = PlatformPhase.Solid;
 					currentTime = 0.0f;
