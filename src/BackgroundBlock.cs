@@ -6,8 +6,7 @@ public class BackgroundBlock : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The block's own image is hidden so only the tiled children show.
-		Image parentObjectForColor = GetComponent<Image>();
-		parentObjectForColor.color = Color.clear;
+		GetComponent<Image>().color = Color.clear;
 
 		GameObject background = transform.FindChild("Background").gameObject;
 		// The background child is stretched to the rect's size in local units, and the tiling

@@ -139,7 +139,7 @@ public class LevelManager : MonoBehaviour {
 						m_CurrentLevel.transform.GetChild(i).gameObject.name == "LightBlock" ||
 						m_CurrentLevel.transform.GetChild(i).gameObject.name == "VerticalRock") {
 						
-						Vector2 size = new Vector2(((RectTransform)m_CurrentLevel.transform.GetChild(i).gameObject.transform).rect.width, ((RectTransform)m_CurrentLevel.transform.GetChild(i).gameObject.transform).rect.height);
+						Vector2 size = new Vector2(((RectTransform)m_CurrentLevel.transform.GetChild(i)).rect.width, ((RectTransform)m_CurrentLevel.transform.GetChild(i)).rect.height);
 						((BoxCollider2D)m_CurrentLevel.transform.GetChild(i).gameObject.collider2D).size = size;
 					}
 				}
@@ -207,7 +207,7 @@ public class LevelManager : MonoBehaviour {
 						m_CurrentLevel.transform.GetChild(i).gameObject.name == "LightBlock" ||
 						m_CurrentLevel.transform.GetChild(i).gameObject.name == "VerticalRock") {
 						
-						Vector2 size = new Vector2(((RectTransform)m_CurrentLevel.transform.GetChild(i).gameObject.transform).rect.width, ((RectTransform)m_CurrentLevel.transform.GetChild(i).gameObject.transform).rect.height);
+						Vector2 size = new Vector2(((RectTransform)m_CurrentLevel.transform.GetChild(i)).rect.width, ((RectTransform)m_CurrentLevel.transform.GetChild(i)).rect.height);
 						((BoxCollider2D)m_CurrentLevel.transform.GetChild(i).gameObject.collider2D).size = size;
 					}
 				}

@@ -62,7 +62,7 @@ public class StoreMenu : MonoBehaviour {
 				if(PlayerData.m_szHatEquipped == hat.GetComponent<Hat>().Name) {
 					hatRow.transform.FindChild("BuyButton").gameObject.SetActive(false);
 					hatRow.transform.FindChild("EquipButton").gameObject.SetActive(true);
-					hatRow.transform.FindChild("EquipButton").gameObject.transform.FindChild("Text").GetComponent<Text>().text = "UNEQUIP";
+					hatRow.transform.FindChild("EquipButton").FindChild("Text").GetComponent<Text>().text = "UNEQUIP";
 				} else {
 					hatRow.transform.FindChild("BuyButton").gameObject.SetActive(false);
 					hatRow.transform.FindChild("EquipButton").gameObject.SetActive(true);
