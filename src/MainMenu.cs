@@ -65,7 +65,7 @@ public class MainMenu : MonoBehaviour {
 		if(PlayerData.m_nPlayerLives < 5) {
 			// LifeTimeLeft is seconds turned into ticks, e.g. 125 gives "2:05". DateTime throws on
 			// negative ticks, so it must not go below zero.
-			DateTime dt = new System.DateTime((long)(PlayerData.LifeTimeLeft*TimeSpan.TicksPerSecond));
+			DateTime dt = new DateTime((long)(PlayerData.LifeTimeLeft*TimeSpan.TicksPerSecond));
 			LivesText.GetComponent<Text>().text = " x " + PlayerData.m_nPlayerLives.ToString() + "     +1  " + dt.ToString("m:ss");
 		} else {
 			LivesText.GetComponent<Text>().text = " x " + PlayerData.m_nPlayerLives.ToString();		

@@ -19,7 +19,7 @@ public class NoMoreLivesMenu : MonoBehaviour {
 		// At zero lives the text counts down, e.g. 90 seconds shows "WAIT - 1:30". Otherwise it
 		// keeps its last value.
 		if(PlayerData.m_nPlayerLives <= 0) {
-			DateTime dt = new System.DateTime((long)(PlayerData.LifeTimeLeft*TimeSpan.TicksPerSecond));
+			DateTime dt = new DateTime((long)(PlayerData.LifeTimeLeft*TimeSpan.TicksPerSecond));
 			WaitText.GetComponent<Text>().text = "WAIT - " + dt.ToString("m:ss");
 		}
 	}
@@ -45,10 +45,10 @@ public class NoMoreLivesMenu : MonoBehaviour {
 			PlayerPrefs.Save();
 			// GameHUD exists only during play. In that case the HUD is reset, the player respawned
 			// and the matching music resumed.
-			if(UnityEngine.GameObject.Find("GameHUD") != null) {
-				UnityEngine.GameObject.Find("GameHUD").GetComponent<GameHUD>().ResetHUD();
-				UnityEngine.GameObject.Find("Player").GetComponent<Player>().RespawnPlayer();
-			if(UnityEngine.GameObject.Find("SoundManager").GetComponent<SoundManager>().SoundEnabled) {
+			if(GameObject.Find("GameHUD") != null) {
+				GameObject.Find("GameHUD").GetComponent<GameHUD>().ResetHUD();
+				GameObject.Find("Player").GetComponent<Player>().RespawnPlayer();
+			if(GameObject.Find("SoundManager").GetComponent<SoundManager>().SoundEnabled) {
 				GameObject.Find("SoundManager").GetComponent<SoundManager>().PlayMusic(GameObject.Find("Player").GetComponent<Player>().IsPlayingRunner);
 			}
 			}
